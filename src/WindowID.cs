@@ -1,0 +1,14 @@
+/// <summary>
+/// The windows that UIWindowMount holds.
+/// </summary>
+public enum WindowID
+{
+    LoadingWindow,
+    SettingWindow,
+    DailyMission,
+    DailyLogin,
+    Gamerule,
+    Rank,
+    Store,
+    OneVOneSelectType,
+}
