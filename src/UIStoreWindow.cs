@@ -67,9 +67,9 @@ public class UIStoreWindow : MonoBehaviour
 
     private void InitStoreNotHave()
     {
-        // Old cells are destroyed before rebuilding; Destroy takes effect at end of frame. The
-        // hidden template is skipped because GetComponentsInChildren leaves out inactive objects.
-        UIStoreItem[] items = scrollViewNotHave.gameObject.GetComponentsInChildren<UIStoreItem>();
+        // Old cells are destroyed before rebuilding; Destroy takes effect at end of frame. Inactive
+        // ones are included, as the list may be hidden; the template lies outside the scroll views.
+        UIStoreItem[] items = scrollViewNotHave.gameObject.GetComponentsInChildren<UIStoreItem>(true);
         if (items.Length > 0)
         {
             for (int j = 0; j < items.Length; j++)
@@ -117,7 +117,7 @@ public class UIStoreWindow : MonoBehaviour
 
     private void InitStoreHave()
     {
-        UIStoreItem[] items = scrollViewHave.gameObject.GetComponentsInChildren<UIStoreItem>();
+        UIStoreItem[] items = scrollViewHave.gameObject.GetComponentsInChildren<UIStoreItem>(true);
         if (items.Length > 0)
         {
             for (int j = 0; j < items.Length; j++)
