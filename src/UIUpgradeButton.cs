@@ -16,6 +16,7 @@ public class UIUpgradeButton : MonoBehaviour
     public List<ScrollViewAutoRun> autorun;
     int prop_temp;
     int proptemp;
+    int temp;
 
     // Use this for initialization
     void Start()
@@ -163,7 +164,6 @@ public class UIUpgradeButton : MonoBehaviour
         }
 
         int index2 = 0;
-        int temp = 0;
         index2 = JudgeRecycle();
 
         // Counts a cycle of three calls. The first records its pick, the second avoids the first,
