@@ -186,8 +186,8 @@ public class UIRewardPageOnevone : MonoBehaviour
     void InitJiemian(bool re)
     {
         center.gameObject.SetActive(true);
-        // These figures are fixed display text per mode and are not taken from Inum. AdvanceJewel
-        // shows 70 here, while initResult pays 75 for it.
+        // These figures are fixed display text per mode and are not taken from Inum; they match
+        // what initResult pays.
         switch (MapMgr.Instance.onevonetype)
         {
             case OneVOneType.None:
@@ -206,7 +206,7 @@ public class UIRewardPageOnevone : MonoBehaviour
                 break;
             case OneVOneType.AdvanceJewel:
                 resultIcon.spriteName = "zuanshi1";
-                resultReward.text = "70";
+                resultReward.text = "75";
                 break;
             default:
                 break;
