@@ -17,11 +17,14 @@ public static class Game
 {
     static bool started;
 
+    // A port where nothing listens, and which no test server is given.
+    public const string Nowhere = "http://127.0.0.1:9/";
+
     // Fresh saved data and the given setup, then the start scene entered as a player enters it. The rank
-    // server is at the given address, or at a port where nothing listens.
+    // server is at the given address, or nowhere.
     public static void Begin(string rankServer, params string[] setup)
     {
-        Environment.SetEnvironmentVariable("RANK_SERVER", rankServer ?? "http://127.0.0.1:" + FreePort() + "/");
+        Environment.SetEnvironmentVariable("RANK_SERVER", rankServer ?? Nowhere);
         if (!started)
         {
             PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "ui-tests-playerprefs.txt");

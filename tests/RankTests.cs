@@ -13,6 +13,7 @@ public class RankTests
             server.Upload("d2", "小刚", "touxiang_5", "32");
             server.Upload("d3", "小李", "touxiang_2", "21");
             Game.Begin(server.url, "call PlayerPrefs.SetInt OnlineKillnum 3");
+            Game.Run("wait 2");
             string waiting = Game.Run("click UIStartPage OnRankBtnClick", "show UIRankWindow");
             Assert.Equal("UIRankWindow\n  waitGO\n", waiting);
 

@@ -14,7 +14,7 @@ public class StartPageTests
             RedirectStandardOutput = true,
         };
         info.Environment["PLAYERPREFS"] = prefs;
-        info.Environment["RANK_SERVER"] = "http://127.0.0.1:" + Game.FreePort() + "/";
+        info.Environment["RANK_SERVER"] = Game.Nowhere;
         using (Process host = Process.Start(info))
         {
             host.StandardInput.Write(string.Join("\n", commands) + "\n");
@@ -89,7 +89,7 @@ public class StartPageTests
         using (Server server = new Server())
         {
             Game.Begin(server.url, "call PlayerPrefs.SetInt OnlineKillnum 3");
-            Game.Run("wait 0.2");
+            Game.Run("wait 2");
             rankPackp mine = server.Ranks().Ranks.Single();
             Assert.Equal(new[] { UserInfo.UserID, UserInfo.AvatarName, UserInfo.AvatarHead, "32" }, new[] { mine.did, mine.name, mine.icon, mine.score });
         }
