@@ -131,7 +131,7 @@ public static class Host
             {
                 values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
             }
-            catch (Exception e) when (!(e is TargetInvocationException))
+            catch (Exception)
             {
                 continue;
             }
