@@ -205,13 +205,13 @@ public class UITrainWindow : MonoBehaviour {
                 leaveAwayGuide.gameObject.SetActive(false);
                 break;
             case TrainType.Energy:
-                acceleGuide.gameObject.SetActive(false);
+                energyGuide.gameObject.SetActive(false);
                 break;
             case TrainType.Lvup:
                 LvUpGuide.gameObject.SetActive(false);
                 break;
             case TrainType.Award:
-                LvUpGuide.gameObject.SetActive(false);
+                awardGuide.gameObject.SetActive(false);
                 break;
             case TrainType.Finish:
                 // The static bullet pool is cleared before the scene load, so pooled entries from
