@@ -61,9 +61,7 @@ public class UIStartPage : MonoBehaviour
 	    {
 	        UserInfo.SetAvatarLV(33);
 	    }
-        // Shares the threshold of 5 with the rank 33 check, so 5 or 6 online kills end at 41 and
-        // rank 33 is never kept.
-        if (PlayerData.GetInt(MapMgr.Key_OnlineKillnum, 0) >= 5)
+        if (PlayerData.GetInt(MapMgr.Key_OnlineKillnum, 0) >= 6)
         {
             UserInfo.SetAvatarLV(41);
         }
@@ -201,10 +199,10 @@ public class UIStartPage : MonoBehaviour
     public void OnRankBtnClick()
     {
         UIWindowMount.ChangeWindow(WindowID.Rank, null);
-        // Stops a running rank request before starting another. StopCoroutine is given a new
-        // enumerator here, not the running one.
-        LoginGlobe.Instance.StopCoroutine(LoginGlobe.Instance.rankProcessd());
-        LoginGlobe.Instance.StartCoroutine(LoginGlobe.Instance.rankProcessd());
+        // Stops a running rank request before starting another; started by name so it can be
+        // stopped by name.
+        LoginGlobe.Instance.StopCoroutine("rankProcessd");
+        LoginGlobe.Instance.StartCoroutine("rankProcessd");
     }
 
     public void OnStoreBtnClick()
@@ -236,8 +234,8 @@ public class UIStartPage : MonoBehaviour
 	{
 		UnlockTip.gameObject.SetActive(true);
 		unlockTipLable.text = "暂未开启，敬请期待！";
-		// Started by name so it can be stopped by name; each tap starts another timer, so an
-		// earlier timer may hide a newer tip early.
+		// Started by name so it can be stopped by name; a newer tip stops the earlier timer.
+		StopCoroutine ("unlocktipSetfalse");
 		StartCoroutine ("unlocktipSetfalse");
 	}
 	public void OnClickZaixian()
@@ -249,6 +247,7 @@ public class UIStartPage : MonoBehaviour
 			{
                 UnlockTip.gameObject.SetActive(true);
 		        unlockTipLable.text = "无法连接，请检查网络！";
+		        StopCoroutine("unlocktipSetfalse");
 		        StartCoroutine("unlocktipSetfalse");
 			}
 			else
@@ -262,6 +261,7 @@ public class UIStartPage : MonoBehaviour
 		{
 			UnlockTip.gameObject.SetActive(true);
 			unlockTipLable.text = "解锁条件:离线练习打败" + PlayerData.GetInt(MapMgr.Key_OfflineKillnum, 0) + "/3个";
+			StopCoroutine ("unlocktipSetfalse");
 			StartCoroutine ("unlocktipSetfalse");
 		}
 	}
@@ -274,6 +274,7 @@ public class UIStartPage : MonoBehaviour
             {
                 UnlockTip.gameObject.SetActive(true);
                 unlockTipLable.text = "无法连接，请检查网络！";
+                StopCoroutine("unlocktipSetfalse");
                 StartCoroutine("unlocktipSetfalse");
             }
             else
@@ -285,6 +286,7 @@ public class UIStartPage : MonoBehaviour
         {
             UnlockTip.gameObject.SetActive(true);
             unlockTipLable.text = "解锁条件:在线大乱斗打败" + PlayerData.GetInt(MapMgr.Key_OnlineKillnum, 0) + "/5个";
+            StopCoroutine("unlocktipSetfalse");
             StartCoroutine("unlocktipSetfalse");
         }
     }

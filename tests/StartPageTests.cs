@@ -53,7 +53,7 @@ public class StartPageTests
     [Theory]
     [InlineData(1, 0, 21, "duanwei_2")]
     [InlineData(5, 1, 31, "duanwei_3")]
-    [InlineData(0, 5, 41, "duanwei_4")]
+    [InlineData(0, 6, 41, "duanwei_4")]
     [InlineData(9, 30, 53, "duanwei_5")]
     public void Rank_is_the_last_threshold_met(int offline, int online, int lv, string badge)
     {
