@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class ConfList
 {
     public ConfTable<UserInfoItem> roledata;
-    public ConfTable<WeaponIntroduceItem> weponintro;
+    public ConfTable<WeaponIntroduceItem> weaponintro;
 }
 
 public class ConfTable<T>

@@ -21,7 +21,7 @@ public class LoginGlobe : MonoBehaviour
         Instance = this;
     }
 
-    public IEnumerator scoreProcessd()
+    public IEnumerator scoreProcess()
     {
         WWWForm form = new WWWForm();
         form.AddField("did", UserInfo.UserID);
@@ -36,7 +36,7 @@ public class LoginGlobe : MonoBehaviour
         }
     }
 
-    public IEnumerator rankProcessd()
+    public IEnumerator rankProcess()
     {
         WWW www = new WWW(url + "rank");
         float timer = 0;
@@ -56,12 +56,12 @@ public class LoginGlobe : MonoBehaviour
 /// <summary>
 /// The rank server's reply: the ranks, highest first.
 /// </summary>
-public class rankRecevive
+public class rankReceive
 {
-    public rankPackp[] Ranks;
+    public rankPack[] Ranks;
 }
 
-public class rankPackp
+public class rankPack
 {
     public string rank;
     public string did;

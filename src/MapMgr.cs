@@ -20,7 +20,7 @@ public class MapMgr
     public int OneAiScore;
     public string OneAIName = string.Empty;
     public int oneaiicon;
-    public int oneaimodle;
+    public int oneaimodel;
     public KPIFGun oneAIGun;
     public KPIFGun guntype;
 }

@@ -18,6 +18,6 @@ public class UIManager : MonoBehaviour
         Instance = this;
         confList = new ConfList();
         confList.roledata = JsonMapper.ToObject<ConfTable<UserInfoItem>>(Resources.Load<TextAsset>("roledata").text);
-        confList.weponintro = JsonMapper.ToObject<ConfTable<WeaponIntroduceItem>>(Resources.Load<TextAsset>("weponintro").text);
+        confList.weaponintro = JsonMapper.ToObject<ConfTable<WeaponIntroduceItem>>(Resources.Load<TextAsset>("weaponintro").text);
     }
 }

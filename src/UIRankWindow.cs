@@ -71,8 +71,8 @@ public class UIRankWindow : MonoBehaviour {
         // ahead of the JSON; a one-character reply leaves an empty string to parse.
         string getdata = data.Substring(1, data.Length - 1);
 
-        rankRecevive reciveJsData = LitJson.JsonMapper.ToObject<rankRecevive>(getdata);
-        for (int i = 0; i < reciveJsData.Ranks.Length; ++i)
+        rankReceive receiveJsData = LitJson.JsonMapper.ToObject<rankReceive>(getdata);
+        for (int i = 0; i < receiveJsData.Ranks.Length; ++i)
         {
             // Only the first four ranks have slots in rankList and in the start page's
             // ranklistLeft; later entries are skipped by this block.
@@ -80,17 +80,17 @@ public class UIRankWindow : MonoBehaviour {
             {
                 // An icon name containing "avatar" is replaced by a random head sprite rather than
                 // used as a sprite name.
-                if (reciveJsData.Ranks[i].icon.Contains("avatar"))
+                if (receiveJsData.Ranks[i].icon.Contains("avatar"))
                 {
                     rankList[i].head.spriteName = UserInfo.RandomAvatarHead();
                 }
                 else
                 {
-                    rankList[i].head.spriteName = reciveJsData.Ranks[i].icon;
+                    rankList[i].head.spriteName = receiveJsData.Ranks[i].icon;
                 }
-                rankList[i].name.text = reciveJsData.Ranks[i].name;
-                rankList[i].lvSprite.spriteName = SetLvIcon(reciveJsData.Ranks[i].score);
-                rankList[i].lvDesc.text = SetLvIconDesc(reciveJsData.Ranks[i].score);
+                rankList[i].name.text = receiveJsData.Ranks[i].name;
+                rankList[i].lvSprite.spriteName = SetLvIcon(receiveJsData.Ranks[i].score);
+                rankList[i].lvDesc.text = SetLvIconDesc(receiveJsData.Ranks[i].score);
                 // Copies the head chosen above to the start page, so both screens show the same
                 // head for each top rank.
                 UIManager.Instance.startPage.GetComponent<UIStartPage>().ranklistLeft[i].spriteName = rankList[i].head.spriteName;
@@ -99,7 +99,7 @@ public class UIRankWindow : MonoBehaviour {
         }
         // Scans every rank, not just the top four, for the current user; if the user is absent,
         // the player row keeps its previous values.
-        foreach (rankPackp par in reciveJsData.Ranks)
+        foreach (rankPack par in receiveJsData.Ranks)
         {
             if (par.did == UserInfo.UserID)
             {

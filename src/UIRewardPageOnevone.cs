@@ -107,7 +107,7 @@ public class UIRewardPageOnevone : MonoBehaviour
             if (MapMgr.Instance.onevonetype == OneVOneType.AdvanceGold
      || MapMgr.Instance.onevonetype == OneVOneType.PrimaryGold)
             {
-                UserInfo.SetGoldWinNum(UserInfo.GlodWinNum + 1);
+                UserInfo.SetGoldWinNum(UserInfo.GoldWinNum + 1);
                 Inum = 75;
                 Sicon = "jinbi1";
                 if (MapMgr.Instance.onevonetype == OneVOneType.AdvanceGold)
@@ -139,7 +139,7 @@ public class UIRewardPageOnevone : MonoBehaviour
             if (MapMgr.Instance.onevonetype == OneVOneType.AdvanceGold
                || MapMgr.Instance.onevonetype == OneVOneType.PrimaryGold)
             {
-                UserInfo.SetGoldLoseNum(UserInfo.GlodLoseNum + 1);
+                UserInfo.SetGoldLoseNum(UserInfo.GoldLoseNum + 1);
                 if (MapMgr.Instance.onevonetype == OneVOneType.AdvanceGold)
                 {
                     UserInfo.SetAdvancedLoseNum(UserInfo.AdvancedLoseNum + 1);
@@ -231,7 +231,7 @@ public class UIRewardPageOnevone : MonoBehaviour
         {
             Destroy(aimodel);
         }
-        aimodel = Instantiate(UIModelMgr.Instance.UiModelList[MapMgr.Instance.oneaimodle]);
+        aimodel = Instantiate(UIModelMgr.Instance.UiModelList[MapMgr.Instance.oneaimodel]);
         aimodel.GetComponent<UIModel>().OnChangeGun(MapMgr.Instance.oneAIGun);
         // The model is reparented, then its local transform is zeroed and its scale set to one so
         // it sits exactly on the anchor.

@@ -90,7 +90,7 @@ public class UIStartPage : MonoBehaviour
         // above.
         rolelvIcon.spriteName = SetLvIcon((UserInfo.AvatarLV).ToString());
 
-        LoginGlobe.Instance.StartCoroutine(LoginGlobe.Instance.scoreProcessd());
+        LoginGlobe.Instance.StartCoroutine(LoginGlobe.Instance.scoreProcess());
 
 		// Same thresholds as OnClickZaixian and OnClick1V1; keep them in step so the lock icon
 		// matches what the button allows.
@@ -109,7 +109,7 @@ public class UIStartPage : MonoBehaviour
 			UserInfo.OnBuyRole (3);
 		}
 		//胜负总场数10场蓝伯解禁
-		if((UserInfo.GlodWinNum + UserInfo.JewelWinNum)>=10 && !UserInfo.HasBuyDict.ContainsKey(2))
+		if((UserInfo.GoldWinNum + UserInfo.JewelWinNum)>=10 && !UserInfo.HasBuyDict.ContainsKey(2))
 		{
 			List<BaseItem> items = new List<BaseItem>();
 			BaseItem item = new BaseItem{type=ItemType.Role,num=1,id=2};
@@ -125,7 +125,7 @@ public class UIStartPage : MonoBehaviour
 			UIAwardListMgr.Instance.OnShow(items);
 			UserInfo.OnBuyRole(4);
 		}
-		if((UserInfo.GlodWinNum + UserInfo.JewelWinNum)>=15 && !UserInfo.HasBuyDict.ContainsKey(5))
+		if((UserInfo.GoldWinNum + UserInfo.JewelWinNum)>=15 && !UserInfo.HasBuyDict.ContainsKey(5))
 		{
 			List<BaseItem> items = new List<BaseItem>();
 			BaseItem item = new BaseItem{type=ItemType.Role,num=1,id=5};
@@ -201,8 +201,8 @@ public class UIStartPage : MonoBehaviour
         UIWindowMount.ChangeWindow(WindowID.Rank, null);
         // Stops a running rank request before starting another; started by name so it can be
         // stopped by name.
-        LoginGlobe.Instance.StopCoroutine("rankProcessd");
-        LoginGlobe.Instance.StartCoroutine("rankProcessd");
+        LoginGlobe.Instance.StopCoroutine("rankProcess");
+        LoginGlobe.Instance.StartCoroutine("rankProcess");
     }
 
     public void OnStoreBtnClick()

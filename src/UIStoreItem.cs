@@ -125,7 +125,7 @@ public class UIStoreItem : MonoBehaviour
         // For an owned role this button equips it and shows the set-skin tip instead of buying.
         if (UserInfo.HasBuyDict.ContainsKey(id))
         {
-            UserInfo.SetCurRoldID(id);
+            UserInfo.SetCurRoleId(id);
             // Assumes the cell is a grandchild of the UIStoreWindow, one level below the scroll
             // view it is parented to.
             if (this.transform.parent.parent.GetComponent<UIStoreWindow>())

@@ -199,7 +199,7 @@ public class UIStoreWindow : MonoBehaviour
         {
             case 2:
                 unlocktipIcon.spriteName = "juese_sunwukong";
-                int gold = UserInfo.GlodWinNum + UserInfo.JewelWinNum;
+                int gold = UserInfo.GoldWinNum + UserInfo.JewelWinNum;
                 unlocktipDesc.text = "在1V1模式中总共胜利 \n[00FFFF] " + gold + "/10[-]局可获得";
                 break;
             case 3:
@@ -213,7 +213,7 @@ public class UIStoreWindow : MonoBehaviour
                 break;
             case 5:
                 unlocktipIcon.spriteName = "juese_nezha";
-                int gold1 = UserInfo.GlodWinNum + UserInfo.JewelWinNum;
+                int gold1 = UserInfo.GoldWinNum + UserInfo.JewelWinNum;
                 unlocktipDesc.text = "在1V1模式中总共胜利 \n[00FFFF] " + gold1 + "/15[-]局可获得";
                 break;
             case 6:

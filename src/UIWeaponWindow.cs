@@ -18,7 +18,7 @@ public class UIWeaponWindow : MonoBehaviour
     private void InitWeaponIntroduceWindow()
     {
         prefab.gameObject.SetActive(false);
-        List<WeaponIntroduceItem> list = UIManager.Instance.confList.weponintro.list;
+        List<WeaponIntroduceItem> list = UIManager.Instance.confList.weaponintro.list;
         if (list == null)
         {
             return;

@@ -107,15 +107,15 @@ public static class UserInfo
         return CurRoleId;
     }
 
-    public static void SetCurRoldID(int id)
+    public static void SetCurRoleId(int id)
     {
         PlayerData.SetInt("CurRoleId", id);
     }
 
-    public static int GlodWinNum { get { return PlayerData.GetInt("GlodWinNum", 0); } }
+    public static int GoldWinNum { get { return PlayerData.GetInt("GlodWinNum", 0); } }
     public static int JewelWinNum { get { return PlayerData.GetInt("JewelWinNum", 0); } }
     public static int AdvancedWinNum { get { return PlayerData.GetInt("AdvancedWinNum", 0); } }
-    public static int GlodLoseNum { get { return PlayerData.GetInt("GlodLoseNum", 0); } }
+    public static int GoldLoseNum { get { return PlayerData.GetInt("GlodLoseNum", 0); } }
     public static int JewelLoseNum { get { return PlayerData.GetInt("JewelLoseNum", 0); } }
     public static int AdvancedLoseNum { get { return PlayerData.GetInt("AdvancedLoseNum", 0); } }
 

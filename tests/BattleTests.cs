@@ -31,9 +31,9 @@ public class BattleTests
     [InlineData(OneVOneType.AdvanceJewel, 0, 75, "zuanshi1")]
     public void Onevone_win_pays_the_stake_and_shows_the_detail_after_3_real_seconds(OneVOneType type, int coins, int jewels, string icon)
     {
-        Game.Battle("call UserInfo.SetCurRoldID 4");
+        Game.Battle("call UserInfo.SetCurRoleId 4");
         Game.Run("set MapMgr.onevonetype " + type, "set MapMgr.OneAIDieNum 3", "set MapMgr.OnePlayerDieNum 1", "set Player.Score 900",
-            "set MapMgr.OneAiScore 1200", "set MapMgr.OneAIName 电脑", "set MapMgr.oneaiicon 6", "set MapMgr.oneaimodle 2",
+            "set MapMgr.OneAiScore 1200", "set MapMgr.OneAIName 电脑", "set MapMgr.oneaiicon 6", "set MapMgr.oneaimodel 2",
             "set MapMgr.oneAIGun jiqiang", "set MapMgr.guntype buqiang", "set Time.timeScale 0");
         string guodu = Game.Run("click UIRewardPageOnevone SetActive true", "show guodu");
         Assert.Equal("guodu\n  guoduTex <mainTexture>\n  guoduTex <mainTexture>\n  icon [" + UserInfo.AvatarHead + "]\n  zuanshi [" + icon
@@ -41,7 +41,7 @@ public class BattleTests
         Assert.Equal(coins, GoldMgr.Instance.coin);
         Assert.Equal(jewels, JewelMgr.Instance.jewel);
         Assert.Equal(new[] { coins > 0 ? 1 : 0, jewels > 0 ? 1 : 0, type == OneVOneType.AdvanceGold || type == OneVOneType.AdvanceJewel ? 1 : 0 },
-            new[] { UserInfo.GlodWinNum, UserInfo.JewelWinNum, UserInfo.AdvancedWinNum });
+            new[] { UserInfo.GoldWinNum, UserInfo.JewelWinNum, UserInfo.AdvancedWinNum });
 
         Assert.Contains("  guodu\n", Game.Run("wait 2.8", "show UIRewardPageOnevone"));
         string detail = Game.Run("wait 0.3", "show UIRewardPageOnevone");
@@ -68,8 +68,8 @@ public class BattleTests
         string guodu = Game.Run("set MapMgr.onevonetype " + type, "set MapMgr.OneAIDieNum " + aiDied, "set MapMgr.OnePlayerDieNum " + playerDied,
             "set Player.Score " + score, "set MapMgr.OneAiScore 900", "click UIRewardPageOnevone SetActive true", "show guodu");
         bool gold = type != OneVOneType.AdvanceJewel;
-        Assert.Equal(win ? 1 : 0, gold ? UserInfo.GlodWinNum : UserInfo.JewelWinNum);
-        Assert.Equal(win ? 0 : 1, gold ? UserInfo.GlodLoseNum : UserInfo.JewelLoseNum);
+        Assert.Equal(win ? 1 : 0, gold ? UserInfo.GoldWinNum : UserInfo.JewelWinNum);
+        Assert.Equal(win ? 0 : 1, gold ? UserInfo.GoldLoseNum : UserInfo.JewelLoseNum);
         Assert.Equal(!win && type != OneVOneType.PrimaryGold ? 1 : 0, UserInfo.AdvancedLoseNum);
         Assert.Equal(win, guodu.Contains("num \"75\""));
         Assert.Equal(win ? 0 : 2, guodu.Split("<shibai>").Length - 1);

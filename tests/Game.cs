@@ -82,9 +82,9 @@ public sealed class Server : IDisposable
         client.PostAsync(url + "score", new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
     }
 
-    public rankRecevive Ranks()
+    public rankReceive Ranks()
     {
-        return JsonMapper.ToObject<rankRecevive>(client.GetStringAsync(url + "rank").Result.Substring(1));
+        return JsonMapper.ToObject<rankReceive>(client.GetStringAsync(url + "rank").Result.Substring(1));
     }
 
     public void Dispose()

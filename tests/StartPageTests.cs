@@ -90,7 +90,7 @@ public class StartPageTests
         {
             Game.Begin(server.url, "call PlayerPrefs.SetInt OnlineKillnum 3");
             Game.Run("wait 2");
-            rankPackp mine = server.Ranks().Ranks.Single();
+            rankPack mine = server.Ranks().Ranks.Single();
             Assert.Equal(new[] { UserInfo.UserID, UserInfo.AvatarName, UserInfo.AvatarHead, "32" }, new[] { mine.did, mine.name, mine.icon, mine.score });
         }
     }
