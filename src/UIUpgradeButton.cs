@@ -12,11 +12,10 @@ public class UIUpgradeButton : MonoBehaviour
     public List<GameObject> ChangeWeapon;
     public List<GameObject> Upgrade;
     public TweenPosition tweenPos;
-    GameObject go1 ,go2,go3;
     public List<ScrollViewAutoRun> autorun;
-    int prop_temp;
-    int proptemp;
-    int temp;
+    int propCount;
+    int firstProp;
+    int secondProp;
 
     // Use this for initialization
     void Start()
@@ -103,32 +102,31 @@ public class UIUpgradeButton : MonoBehaviour
         for (int i = 0; i < 9; i++)
         {
             int index = UnityEngine.Random.Range(0, Upgrade.Count);
-            go1 = NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/"+ Upgrade[index].name) as GameObject);
+            NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/"+ Upgrade[index].name) as GameObject);
             parent.repositionNow = true;
         }
 
-        int index2 = 0;
-        index2 = JudgeRecycle();
+        int finalIndex = JudgeRecycle();
 
-        // prop_temp counts calls, so on every second call the final upgrade must differ from the
+        // propCount counts calls, so on every second call the final upgrade must differ from the
         // one picked on the previous call.
-        prop_temp += 1;
-        if (prop_temp >= 2)
+        propCount += 1;
+        if (propCount >= 2)
         {
-            prop_temp = 0;
-            while (index2 == proptemp)
+            propCount = 0;
+            while (finalIndex == firstProp)
             {
-                index2 = JudgeRecycle();
+                finalIndex = JudgeRecycle();
             } 
         }
-        proptemp = index2;
+        firstProp = finalIndex;
         // When MapMgr.Instance.index is 4, the final item is forced to upgrade index 12, which
         // overrides the exclusion rules.
         if (MapMgr.Instance.index == 4)
         {
-            index2 = 12;
+            finalIndex = 12;
         }
-        GameObject temp2 = NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/"+ Upgrade[index2].name) as GameObject);
+        NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/"+ Upgrade[finalIndex].name) as GameObject);
         parent.repositionNow = true;
     }
     void CreatItem2(UIGrid parent)
@@ -137,20 +135,20 @@ public class UIUpgradeButton : MonoBehaviour
         for (int i = 0; i < 9; i++)
         {
             int index = UnityEngine.Random.Range(0, ChangeWeapon.Count);
-            go2 = NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/ChangeWeapon/" + ChangeWeapon[index].name) as GameObject);
+            NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/ChangeWeapon/" + ChangeWeapon[index].name) as GameObject);
             parent.repositionNow = true;
         }
-        GameObject temp1;
+        GameObject weapon;
 
         // Picks again until the weapon differs from the player's current gun. If every entry in
         // ChangeWeapon matches that gun, this loop never ends.
         do
         {
             int index = UnityEngine.Random.Range(0, ChangeWeapon.Count);
-            temp1 = Resources.Load("Prefabs/UI/ChangeWeapon/" + ChangeWeapon[index].name) as GameObject;
-        } while (temp1.GetComponent<Gun>().gunType == Player.Instance.Gun);
+            weapon = Resources.Load("Prefabs/UI/ChangeWeapon/" + ChangeWeapon[index].name) as GameObject;
+        } while (weapon.GetComponent<Gun>().gunType == Player.Instance.Gun);
 
-        GameObject temp = NGUITools.AddChild(parent.gameObject, temp1);
+        NGUITools.AddChild(parent.gameObject, weapon);
         parent.repositionNow = true;
     }
 
@@ -159,37 +157,36 @@ public class UIUpgradeButton : MonoBehaviour
         for (int i = 0; i < 9; i++)
         {
             int index = UnityEngine.Random.Range(0, Upgrade.Count);
-            go3 = NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/" + Upgrade[index].name) as GameObject);
+            NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/" + Upgrade[index].name) as GameObject);
             parent.repositionNow = true;
         }
 
-        int index2 = 0;
-        index2 = JudgeRecycle();
+        int finalIndex = JudgeRecycle();
 
         // Counts a cycle of three calls. The first records its pick, the second avoids the first,
         // and the third avoids both, so the three grids end up with different final upgrades.
-        prop_temp += 1;
-        if (prop_temp == 1)
+        propCount += 1;
+        if (propCount == 1)
         {
-            proptemp = index2;
+            firstProp = finalIndex;
         }
-        if (prop_temp == 2)
+        if (propCount == 2)
         {
-            while (index2 == proptemp)
+            while (finalIndex == firstProp)
             {
-                index2 = JudgeRecycle();
+                finalIndex = JudgeRecycle();
             }
-            temp = index2;
+            secondProp = finalIndex;
         }
-        if (prop_temp == 3)
+        if (propCount == 3)
         {
-            prop_temp = 0;
-            while (index2 == proptemp || index2 == temp)
+            propCount = 0;
+            while (finalIndex == firstProp || finalIndex == secondProp)
             {
-                index2 = JudgeRecycle();
+                finalIndex = JudgeRecycle();
             }
         }
-        GameObject temp2 = NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/" + Upgrade[index2].name) as GameObject);
+        NGUITools.AddChild(parent.gameObject, Resources.Load("Prefabs/UI/Upgrade/" + Upgrade[finalIndex].name) as GameObject);
         parent.repositionNow = true;
     }
 
