@@ -101,6 +101,6 @@ public class UISavemePage : MonoBehaviour
     public void OnlineFinishSureClick()
     {
         BulletPool.dict.Clear();
-        UnityEngine.SceneManagement.SceneManager.LoadScene("startScene");
+        SceneManager.LoadScene("startScene");
     }
 }

@@ -41,7 +41,7 @@ public class UIStoreItem : MonoBehaviour
         icon.spriteName = iconstring;
         // MatchModel returns 0 for an unknown icon, so an unmapped icon shows model 0 instead of
         // failing.
-        GameObject cha = (GameObject)GameObject.Instantiate(UIModelMgr.Instance.UiModelList[MatchModel(iconstring)]);
+        GameObject cha = GameObject.Instantiate(UIModelMgr.Instance.UiModelList[MatchModel(iconstring)]);
         // Range(0, 11) on ints excludes 11, so a gun value from 0 to 10 is picked at random.
         cha.GetComponent<UIModel>().OnChangeGun((KPIFGun)Random.Range(0, 11));
         cha.transform.parent = modelPos;
@@ -64,7 +64,7 @@ public class UIStoreItem : MonoBehaviour
         id = roleid;
         Rolename.text = rolename;
         icon.spriteName = iconstring;
-        GameObject cha = (GameObject)GameObject.Instantiate(UIModelMgr.Instance.UiModelList[MatchModel(iconstring)]);
+        GameObject cha = GameObject.Instantiate(UIModelMgr.Instance.UiModelList[MatchModel(iconstring)]);
         cha.GetComponent<UIModel>().OnChangeGun((KPIFGun)Random.Range(0, 11));
         cha.transform.parent = modelPos;
         cha.transform.localPosition = Vector3.zero;
@@ -151,16 +151,13 @@ public class UIStoreItem : MonoBehaviour
             {
                 // Jewels are spent only after OnBuyRole reports success.
                 JewelMgr.Instance.SpendJewel(int.Parse(cost.text));
-                List<BaseItem> gxltemList = new List<BaseItem>();
+                List<BaseItem> itemList = new List<BaseItem>();
                 BaseItem item = new BaseItem();
                 item.type = ItemType.Role;
                 item.id = id;
                 item.num = 1;
-                gxltemList.Add(item);
-                if (gxltemList != null)
-                {
-                    UIAwardListMgr.Instance.OnShow(gxltemList);
-                }
+                itemList.Add(item);
+                UIAwardListMgr.Instance.OnShow(itemList);
             }
         }
 

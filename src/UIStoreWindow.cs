@@ -57,8 +57,7 @@ public class UIStoreWindow : MonoBehaviour
 
         if (IsSkinClick)
         {
-            // Setting 1 here is advanced by... rather, odd before the call means the owned list is
-            // shown, and the counter then becomes even.
+            // An odd counter before the call shows the owned list; the call then makes it even.
             i = 1;
             OnSelectBtnClick();
             IsSkinClick = false;
@@ -94,11 +93,10 @@ public class UIStoreWindow : MonoBehaviour
             {
                 continue;
             }
-            UserInfoItem itemInfo = list[i];
-            GameObject go = GameObject.Instantiate(prefab.gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab.gameObject);
             go.transform.parent = scrollViewNotHave.transform;
             go.GetComponent<UIDragScrollView>().scrollView = scrollViewNotHave;
-            go.transform.localPosition = UnityEngine.Vector3.zero;
+            go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
             go.transform.localEulerAngles = Vector3.zero;
             go.GetComponent<UIStoreItem>().SetParam(list[i].id, list[i].name, list[i].icon, list[i].cost.ToString());
@@ -108,7 +106,7 @@ public class UIStoreWindow : MonoBehaviour
             {
                 page++;
             }
-            go.transform.localPosition = new UnityEngine.Vector3(-374 + 187 * (index - 5 * (page - 1)), 65 - 245 * (page - 1));
+            go.transform.localPosition = new Vector3(-374 + 187 * (index - 5 * (page - 1)), 65 - 245 * (page - 1));
             go.gameObject.SetActive(true);
 
             index += 1;
@@ -138,11 +136,10 @@ public class UIStoreWindow : MonoBehaviour
         {
             if (UserInfo.HasBuyDict.ContainsKey(list[i].id))
             {
-                UserInfoItem itemInfo = list[i];
-                GameObject go = GameObject.Instantiate(prefab.gameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(prefab.gameObject);
                 go.transform.parent = scrollViewHave.transform;
                 go.GetComponent<UIDragScrollView>().scrollView = scrollViewHave;
-                go.transform.localPosition = UnityEngine.Vector3.zero;
+                go.transform.localPosition = Vector3.zero;
                 go.transform.localScale = Vector3.one;
                 go.transform.localEulerAngles = Vector3.zero;
                 go.GetComponent<UIStoreItem>().SetHaveParam(list[i].id, list[i].name, list[i].icon);
@@ -150,7 +147,7 @@ public class UIStoreWindow : MonoBehaviour
                 {
                     page++;
                 }
-                go.transform.localPosition = new UnityEngine.Vector3(-374 + 187 * (index - 5 * (page - 1)), 65 - 245 * (page - 1));
+                go.transform.localPosition = new Vector3(-374 + 187 * (index - 5 * (page - 1)), 65 - 245 * (page - 1));
                 go.gameObject.SetActive(true);
 
                 index += 1;
@@ -199,8 +196,7 @@ public class UIStoreWindow : MonoBehaviour
         {
             case 2:
                 unlocktipIcon.spriteName = "juese_sunwukong";
-                int gold = UserInfo.GoldWinNum + UserInfo.JewelWinNum;
-                unlocktipDesc.text = "在1V1模式中总共胜利 \n[00FFFF] " + gold + "/10[-]局可获得";
+                unlocktipDesc.text = "在1V1模式中总共胜利 \n[00FFFF] " + (UserInfo.GoldWinNum + UserInfo.JewelWinNum) + "/10[-]局可获得";
                 break;
             case 3:
                 unlocktipIcon.spriteName = "juese_renzhe";
@@ -213,8 +209,7 @@ public class UIStoreWindow : MonoBehaviour
                 break;
             case 5:
                 unlocktipIcon.spriteName = "juese_nezha";
-                int gold1 = UserInfo.GoldWinNum + UserInfo.JewelWinNum;
-                unlocktipDesc.text = "在1V1模式中总共胜利 \n[00FFFF] " + gold1 + "/15[-]局可获得";
+                unlocktipDesc.text = "在1V1模式中总共胜利 \n[00FFFF] " + (UserInfo.GoldWinNum + UserInfo.JewelWinNum) + "/15[-]局可获得";
                 break;
             case 6:
                 unlocktipIcon.spriteName = "juese_zhizhuxia";

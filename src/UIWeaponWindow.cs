@@ -27,11 +27,10 @@ public class UIWeaponWindow : MonoBehaviour
         int index = 0;
         for (int i = 0; i < list.Count; i++)
         {
-            WeaponIntroduceItem itemInfo = list[i];
-            GameObject go = GameObject.Instantiate(prefab.gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab.gameObject);
             go.transform.parent = scrollview.transform;
             go.GetComponent<UIDragScrollView>().scrollView = scrollview;
-            go.transform.localPosition = UnityEngine.Vector3.zero;
+            go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
             go.transform.localEulerAngles = Vector3.zero;
             go.GetComponent<UIWeaponItem>().SetParam(list[i].iconString, list[i].weaponName, list[i].weaponIntroduce);
@@ -41,7 +40,7 @@ public class UIWeaponWindow : MonoBehaviour
             {
                 page++;
             }
-            go.transform.localPosition = new UnityEngine.Vector3(-(float)240 + (float)480 * (index - 2 * (page - 1)), (float)150 - (float)150 * (page - 1));
+            go.transform.localPosition = new Vector3(-240 + 480 * (index - 2 * (page - 1)), 150 - 150 * (page - 1));
             go.gameObject.SetActive(true);
 
             index += 1;
