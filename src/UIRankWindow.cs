@@ -71,7 +71,7 @@ public class UIRankWindow : MonoBehaviour {
         // ahead of the JSON; a one-character reply leaves an empty string to parse.
         string getdata = data.Substring(1, data.Length - 1);
 
-        rankReceive receiveJsData = LitJson.JsonMapper.ToObject<rankReceive>(getdata);
+        rankReceive receiveJsData = JsonMapper.ToObject<rankReceive>(getdata);
         for (int i = 0; i < receiveJsData.Ranks.Length; ++i)
         {
             // Only the first four ranks have slots in rankList and in the start page's

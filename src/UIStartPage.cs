@@ -88,7 +88,7 @@ public class UIStartPage : MonoBehaviour
 
         // The badge is chosen from the final rank only, so it reflects the highest threshold met
         // above.
-        rolelvIcon.spriteName = SetLvIcon((UserInfo.AvatarLV).ToString());
+        rolelvIcon.spriteName = SetLvIcon(UserInfo.AvatarLV.ToString());
 
         LoginGlobe.Instance.StartCoroutine(LoginGlobe.Instance.scoreProcess());
 
